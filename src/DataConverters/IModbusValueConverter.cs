@@ -3,6 +3,13 @@ using System;
 namespace Jalmenex.MxProtocolCommon.DataConverters
 {
     /// <summary>
+    /// The common base of every converter, whatever its value type.
+    /// </summary>
+    public interface IModbusValueConverter
+    {
+    }
+
+    /// <summary>
     /// Converts between raw register bytes and T in both directions.
     /// </summary>
     public interface IModbusValueConverter<T> : IModbusValueConverter
