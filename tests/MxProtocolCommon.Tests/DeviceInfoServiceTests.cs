@@ -3,26 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Jalmenex.MxProtocolCommon.Connections;
-using Jalmenex.MxProtocolCommon.Cryptography;
 using Jalmenex.MxProtocolCommon.DataConverters;
 using Jalmenex.MxProtocolCommon.Services;
-using Modbus.Device;
 using Xunit;
 
 namespace Jalmenex.MxProtocolCommon.Tests
 {
-    public class DeviceInfoServiceTests
+    public class DeviceInfoServiceTests : DeviceTestBase
     {
-        private readonly ModbusSlave _slave = new ModbusSlave();
-        private readonly ModbusMaster _master;
-        private readonly ModbusConnection _connection = new ModbusConnection(1, new MxDesCrypter());
-
-        public DeviceInfoServiceTests()
-        {
-            _master = new ModbusMaster(_slave);
-        }
-
         [Fact]
         public async Task ReadsTheStatusFileInTheEncodingItsHeaderNames()
         {

@@ -6,22 +6,12 @@ using System.Threading.Tasks;
 using Jalmenex.MxProtocolCommon.Connections;
 using Jalmenex.MxProtocolCommon.Cryptography;
 using Jalmenex.MxProtocolCommon.DataConverters;
-using Modbus.Device;
 using Xunit;
 
 namespace Jalmenex.MxProtocolCommon.Tests
 {
-    public class ModbusConnectionTests
+    public class ModbusConnectionTests : DeviceTestBase
     {
-        private readonly ModbusSlave _slave = new ModbusSlave();
-        private readonly ModbusMaster _master;
-        private readonly ModbusConnection _connection = new ModbusConnection(1, new MxDesCrypter());
-
-        public ModbusConnectionTests()
-        {
-            _master = new ModbusMaster(_slave);
-        }
-
         [Fact]
         public async Task WritesAndReadsTypedAndRawParameters()
         {
