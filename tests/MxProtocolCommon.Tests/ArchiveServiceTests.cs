@@ -51,7 +51,6 @@ namespace Jalmenex.MxProtocolCommon.Tests
             await Assert.ThrowsAsync<ArgumentException>(() => Service.ReadArchive(_master));
 
             _slave.Files[0x4000] = new MxDesCrypter().Encrypt(new byte[8], "secret");
-            _slave.Files[0x1001] = _slave.Files[0x1000];
             var fault = await Assert.ThrowsAsync<AggregateException>(() => Service.ReadArchive(_master, "secret"));
             Assert.IsType<CryptographicException>(fault.InnerException);
         }
