@@ -50,12 +50,12 @@ namespace Jalmenex.MxProtocolCommon.Example
 
             // The clock is read and written at the same registers here; the zone is at 0x0030.
             IMxTimeService clock = new TimeServiceContainer30(connection, 0x0010, 0x0010, 0x0030, 0x0040, 4, 4, 2);
-            var time = await clock.GetTime(master);
-            Console.WriteLine($"Clock: {time.DateTime:yyyy-MM-dd HH:mm:ss} (UTC{time.TimeZoneOffset.BaseUtcOffset.TotalHours:+0;-0})");
+            void PrintClock(string label, IMxTime time) =>
+                Console.WriteLine($"{label}: {time.DateTime:yyyy-MM-dd HH:mm:ss} (UTC{time.TimeZoneOffset.BaseUtcOffset.TotalHours:+0;-0})");
+            PrintClock("Clock", await clock.GetTime(master));
             var zone = TimeZoneInfo.CreateCustomTimeZone("UTC+3", TimeSpan.FromHours(3), "UTC+3", "UTC+3");
             await clock.SetTime(master, new MxTime(new DateTime(2026, 12, 14, 12, 0, 0), zone));
-            time = await clock.GetTime(master);
-            Console.WriteLine($"Clock after setting 2026-12-14 12:00:00 UTC+3: {time.DateTime:yyyy-MM-dd HH:mm:ss} (UTC{time.TimeZoneOffset.BaseUtcOffset.TotalHours:+0;-0})");
+            PrintClock("Clock after setting 2026-12-14 12:00:00 UTC+3", await clock.GetTime(master));
 
             var firmware = Enumerable.Range(0, 600).Select(i => (byte) i).ToArray();
             Console.Write("Firmware:");
