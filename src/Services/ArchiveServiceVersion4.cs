@@ -85,7 +85,7 @@ namespace Jalmenex.MxProtocolCommon.Services
                 {
                     resultArchive.AddRange(t.Result);
                 }
-                if (++currentFileIndex == filesCount)
+                if (++currentFileIndex >= filesCount)
                 {
                     taskCompletionSource.TrySetResult(resultArchive.ToArray());
                     return;

@@ -40,6 +40,10 @@ namespace Jalmenex.MxProtocolCommon.Tests
             Assert.Equal(new byte[] { 0x12, 0x34 }, entries[0].RawValue);
             Assert.Equal(new byte[] { 0xDD, 0xCC, 0xBB, 0xAA }, entries[2].RawValue);
             Assert.Equal(new[] { "0", "2", "1" }, entries.Select(e => e.StatusCode));
+
+            _slave.Files.Clear();
+            _slave.Files[0x4000] = new byte[0];
+            Assert.Empty(await Service.ReadArchive(_master));
         }
 
         [Fact]
