@@ -26,7 +26,8 @@ namespace Jalmenex.MxProtocolCommon
 
         public static int GetTableCodeByLocale(int locale)
         {
-            return LanguageToModificator.FirstOrDefault(e => e.Value.Modificator == locale).Value.TableCode;
+            // A modifier that isn't in the table falls back to code page 1251, as StringConverter does.
+            return LanguageToModificator.FirstOrDefault(e => e.Value.Modificator == locale).Value?.TableCode ?? 1251;
         }
 
         public static int GetMainDevLocale(IEnumerable<int> locales)

@@ -113,7 +113,12 @@ namespace Jalmenex.MxProtocolCommon.Services
             {
                 while (!_parser.IsEndOfData(memory))
                 {
-                    archiveList.Add(CreateEntry(_parser.ReadFields(memory)));
+                    // A record whose parameter code isn't hex gives no entry.
+                    var entry = CreateEntry(_parser.ReadFields(memory));
+                    if (entry != null)
+                    {
+                        archiveList.Add(entry);
+                    }
                 }
             }
             return archiveList;

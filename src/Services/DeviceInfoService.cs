@@ -60,9 +60,14 @@ namespace Jalmenex.MxProtocolCommon.Services
                 var fileFirstRow = sr.ReadLine();
                 try
                 {
-                    var xmlDocument = new XmlDocument();
-                    xmlDocument.LoadXml(fileFirstRow);
-                    return Encoding.GetEncoding(xmlDocument.FirstChild.Attributes[0].Value);
+                    // The first row is an XML declaration that names the encoding, or an element whose
+                    // first attribute does.
+                    using (var xmlReader = XmlReader.Create(new StringReader(fileFirstRow)))
+                    {
+                        xmlReader.Read();
+                        return Encoding.GetEncoding(xmlReader.NodeType == XmlNodeType.XmlDeclaration
+                            ? xmlReader.GetAttribute("encoding") : xmlReader.GetAttribute(0));
+                    }
                 }
                 catch (Exception)
                 {

@@ -34,6 +34,11 @@ namespace Jalmenex.MxProtocolCommon.Tests
             var additional = info.AdditionalParameters.ToArray();
             Assert.Equal(new[] { "Pressure", "0C" }, additional.Select(p => p.Name));
             Assert.Equal(new byte[] { 0x02, 0x01, 0x00, 0x00 }, additional[0].Value);
+
+            _slave.Files[0x0001] = Encoding.GetEncoding(850).GetBytes(
+                "<?xml version=\"1.0\" encoding=\"ibm850\"?>\r\nDevice name;Café;0\r\n");
+            info = await service.ReadInformation(_master);
+            Assert.Equal("Café", info.MainParameters.Single().Value);
         }
 
         [Fact]

@@ -18,6 +18,7 @@ namespace Jalmenex.MxProtocolCommon.Tests
         {
             Assert.Equal(850, SupportedLanguages.GetTableCodeByLocale(0x81));
             Assert.Equal(1251, SupportedLanguages.GetTableCodeByLocale(0x84));
+            Assert.Equal(1251, SupportedLanguages.GetTableCodeByLocale(0x85));
         }
     }
 }
