@@ -37,11 +37,10 @@ namespace Jalmenex.MxProtocolCommon.Archive
 
             int b;
 
-            const int dateTimeLength = 4;
-            var dateTimeBuffer = new byte[dateTimeLength];
+            var dateTimeBuffer = new byte[TimeLength];
             // The Read result is not checked, so a stream shorter than 4 bytes leaves the buffer
             // partly zero.
-            stream.Read(dateTimeBuffer, 0, dateTimeLength);
+            stream.Read(dateTimeBuffer, 0, TimeLength);
             var time = _timeConverter.Convert(dateTimeBuffer);
             fields.Add(time);
             // после поля Даты и Времени пропускаем один байт
