@@ -14,7 +14,7 @@ namespace Jalmenex.MxProtocolCommon.Cryptography
         public byte[] Encrypt(byte[] plainData, string userPassword, PaddingMode padding = PaddingMode.None)
         {
             var crcGenerator = new CrcGenerator();
-            var crcValue = crcGenerator.Compute(0xEDB88320, 0xFFFFFFFF, plainData);
+            var crcValue = crcGenerator.Compute(plainData);
 
             var dataToEncrypt = new List<byte>(plainData);
             var dataLength = dataToEncrypt.Count;
@@ -25,9 +25,9 @@ namespace Jalmenex.MxProtocolCommon.Cryptography
             dataToEncrypt.AddRange(BitConverter.GetBytes(dataLength));
             dataToEncrypt.AddRange(BitConverter.GetBytes(crcValue));
 
-            var keyForDecrypt = string.IsNullOrEmpty(userPassword) ? DefaultHash : GetKeyHash(userPassword);
+            var keyForEncrypt = string.IsNullOrEmpty(userPassword) ? DefaultHash : GetKeyHash(userPassword);
 
-            return EncryptToBytes(dataToEncrypt.ToArray(), keyForDecrypt, Encoding.ASCII.GetBytes("IV_PLACE"), padding);
+            return EncryptToBytes(dataToEncrypt.ToArray(), keyForEncrypt, Encoding.ASCII.GetBytes("IV_PLACE"), padding);
         }
 
         public byte[] Decrypt(byte[] cipherData, string userPassword, PaddingMode padding = PaddingMode.None)
@@ -43,7 +43,7 @@ namespace Jalmenex.MxProtocolCommon.Cryptography
             var plainData = decryptedData.Take(dataLength).ToArray();
 
             var crcGenerator = new CrcGenerator();
-            var crc = crcGenerator.Compute(0xEDB88320u, 0xFFFFFFFF, plainData);
+            var crc = crcGenerator.Compute(plainData);
 
             if (crc != controlCrc) {
                 throw new CryptographicException();
@@ -120,16 +120,16 @@ namespace Jalmenex.MxProtocolCommon.Cryptography
         private static byte[] GetKeyHash(string userPassword)
         {
             uint key = 0u, key1 = 0u;
-            var num = Encoding.GetEncoding(1251).GetBytes(userPassword);
+            var passwordBytes = Encoding.GetEncoding(1251).GetBytes(userPassword);
 
-            for (var i = 0; i < num.Length;) {
-                key += num[i];
+            for (var i = 0; i < passwordBytes.Length;) {
+                key += passwordBytes[i];
                 key -= (key << 13) | (key >> 19);
                 i++;
-                if (i >= num.Length) {
+                if (i >= passwordBytes.Length) {
                     break;
                 }
-                key1 += num[i];
+                key1 += passwordBytes[i];
                 key1 -= (key1 << 13) | (key1 >> 19);
                 i++;
             }
