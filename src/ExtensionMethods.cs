@@ -18,8 +18,7 @@ namespace Jalmenex.MxProtocolCommon
         /// <returns>Возвращает новую строку, которая получена после соединения устаревших разделителей новыми.</returns>
         public static string ReplaceAll(this string s, char[] separators, string newVal)
         {
-            string[] tempArray = s.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-            return String.Join(newVal, tempArray);
+            return String.Join(newVal, s.Split(separators, StringSplitOptions.RemoveEmptyEntries));
         }
 
         /// <summary>
@@ -60,13 +59,12 @@ namespace Jalmenex.MxProtocolCommon
         {
             if (value.Length % 2 != 0)
                 value = value.Concat(new byte[] { 0 }).ToArray();
-            var tempRegistersFile = new ushort[value.Length / 2];
-            for (var i = 0; i < tempRegistersFile.Length; i++)
+            var registers = new ushort[value.Length / 2];
+            for (var i = 0; i < registers.Length; i++)
             {
-                var register = BitConverter.ToUInt16(value, i * 2);
-                tempRegistersFile[i] = register;
+                registers[i] = BitConverter.ToUInt16(value, i * 2);
             }
-            return tempRegistersFile;
+            return registers;
         }
 
         /// <summary>
@@ -76,12 +74,12 @@ namespace Jalmenex.MxProtocolCommon
         /// <returns>Возвращает массив байтов, переставленных в требуемом порядке.</returns>
         public static byte[] FromModbusUshorts(this ushort[] value)
         {
-            var tempLists = new byte[0];
+            var bytes = new byte[0];
             for (var i = 0; i < value.Length; i++)
             {
-                tempLists = tempLists.Concat(BitConverter.GetBytes(value[i])).ToArray();
+                bytes = bytes.Concat(BitConverter.GetBytes(value[i])).ToArray();
             }
-            return tempLists;
+            return bytes;
         }
 
         /// <summary>
