@@ -15,10 +15,7 @@ namespace Jalmenex.MxProtocolCommon.DataConverters
         public override DateTime Convert(Byte[] rawValue)
         {
             ulong seconds = ConvertUnsigned(rawValue);
-            var result = ProtocolConstants.ProtocolStartTime.AddSeconds(seconds);
-            result = result.Date;
-
-            return result;
+            return ProtocolConstants.ProtocolStartTime.AddSeconds(seconds).Date;
         }
 
         public override Byte[] ConvertBack(DateTime value)

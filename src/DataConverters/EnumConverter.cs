@@ -32,9 +32,7 @@ namespace Jalmenex.MxProtocolCommon.DataConverters
             if (_minimumValue > value || value > _maximumValue)
                 throw new ArgumentOutOfRangeException("value");
 
-            Byte[] result = base.ConvertBack(value);
-
-            return result;
+            return base.ConvertBack(value);
         }
     }
 }

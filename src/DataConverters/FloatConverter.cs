@@ -56,7 +56,7 @@ namespace Jalmenex.MxProtocolCommon.DataConverters
             if (_dataLength < 5)
                 return BitConverter.GetBytes((Single)value).Skip(4 - _dataLength).ToArray();
 
-            return BitConverter.GetBytes(value).ToArray();
+            return BitConverter.GetBytes(value);
         }
 
         public Double Update(Byte[] rawValue, Double oldValue)

@@ -30,7 +30,7 @@ namespace Jalmenex.MxProtocolCommon.DataConverters
             }
 
             return Encoding.GetEncoding(codePage)
-                .GetString(rawValue.ToArray()).ReplaceAll(InvalidCharacters.Characters, "");
+                .GetString(rawValue).ReplaceAll(InvalidCharacters.Characters, "");
         }
 
         public override Byte[] ConvertBack(String value)
