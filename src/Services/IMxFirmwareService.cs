@@ -11,6 +11,6 @@ namespace Jalmenex.MxProtocolCommon.Services
     /// </summary>
     public interface IMxFirmwareService : IMxService
     {
-        Task WriteFirmware(IModbusMaster master, byte[] firmwareFile, string password = null, CancellationToken token = default(CancellationToken), System.Action<int> progressReporter = null);
+        Task WriteFirmware(IModbusMaster master, byte[] firmwareFile, string password = null, CancellationToken token = default(CancellationToken), Action<int> progressReporter = null);
     }
 }

@@ -33,25 +33,25 @@ namespace Jalmenex.MxProtocolCommon.Services
             _timeZoneValueSize = timeZoneValueSize;
         }
 
-        public System.Threading.Tasks.Task<IMxTime> GetTime(IModbusMaster master)
+        public Task<IMxTime> GetTime(IModbusMaster master)
         {
             var timeConverter = new DateTimeConverter(_timeReadValueSize);
-            var taskSource = new System.Threading.Tasks.TaskCompletionSource<IMxTime>();
+            var taskSource = new TaskCompletionSource<IMxTime>();
 
             // Byte size to register count: each Modbus register holds two bytes, so a size of 4
             // reads 2 registers; sizes 0 and 1 still read one register.
             var words = (ushort) (_timeReadValueSize > 1 ? _timeReadValueSize / 2 : 1);
-            var uTimeTask = _connection.ReadParameter(master, _timeReadAddress, words, timeConverter);
+            var utcTimeTask = _connection.ReadParameter(master, _timeReadAddress, words, timeConverter);
 
             // Forwards a faulted read into the returned task as its base exception, so callers see
             // the Modbus error itself rather than an AggregateException.
-            uTimeTask.ContinueWith(t => taskSource.TrySetException(t.Exception.Flatten().GetBaseException()),
+            utcTimeTask.ContinueWith(t => taskSource.TrySetException(t.Exception.Flatten().GetBaseException()),
                 TaskContinuationOptions.NotOnRanToCompletion | TaskContinuationOptions.NotOnCanceled |
                 TaskContinuationOptions.ExecuteSynchronously);
 
             // Runs only when the clock read did not fault; the clock value is treated as UTC and
             // becomes the result as is when no time zone register is configured.
-            uTimeTask.ContinueWith(t =>
+            utcTimeTask.ContinueWith(t =>
                 {
                     var utcTime = t.Result;
 
@@ -84,9 +84,9 @@ namespace Jalmenex.MxProtocolCommon.Services
             return taskSource.Task;
         }
 
-        public System.Threading.Tasks.Task SetTime(IModbusMaster master, IMxTime time)
+        public Task SetTime(IModbusMaster master, IMxTime time)
         {
-            var taskSource = new System.Threading.Tasks.TaskCompletionSource<Boolean>();
+            var taskSource = new TaskCompletionSource<Boolean>();
             var triggerConverter = new UnsignedConverter(1);
 
             // The trigger register is cleared twice before any time is written; each step starts
@@ -137,14 +137,11 @@ namespace Jalmenex.MxProtocolCommon.Services
         /// Returns an already completed task when no time zone register is configured, so the
         /// SetTime chain goes on without a write.
         /// </summary>
-        private System.Threading.Tasks.Task WriteTimeZoneOffset(IModbusMaster master, IMxTime time)
+        private Task WriteTimeZoneOffset(IModbusMaster master, IMxTime time)
         {
             if (!_timeZoneAddress.HasValue || !_timeZoneValueSize.HasValue)
             {
-                var emptyTask = new System.Threading.Tasks.TaskCompletionSource<Boolean>();
-                emptyTask.SetResult(true);
-
-                return emptyTask.Task;
+                return Task.CompletedTask;
             }
 
             var tzConverter = new TimeZoneConverter(_timeZoneValueSize.Value);
