@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Xml;
 using Modbus.Device;
 using Microsoft.VisualBasic.FileIO;
-using FieldType = Microsoft.VisualBasic.FileIO.FieldType;
 using Jalmenex.MxProtocolCommon.Connections;
 using Jalmenex.MxProtocolCommon.DataConverters;
 using Jalmenex.MxProtocolCommon.Properties;
